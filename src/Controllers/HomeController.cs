@@ -15,7 +15,7 @@ namespace MvcJqGridTest.Controllers
             return View(customers.Get(id));
         }
 
-        public ActionResult Create()
+        public ActionResult Create(Customer customer)
         {
             if (!ModelState.IsValid)
             {

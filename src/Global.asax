@@ -1,0 +1,1 @@
+<%@ Application Inherits="MvcJqGridTest.MvcApplication" Language="C#" %>
