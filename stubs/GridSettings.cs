@@ -22,14 +22,12 @@ namespace MvcJqGrid
     /// </summary>
     public class Filter
     {
-        public string groupOp { get; set; }
         public Rule[] rules { get; set; }
     }
 
     public class Rule
     {
         public string field { get; set; }
-        public string op { get; set; }
         public string data { get; set; }
     }
 
