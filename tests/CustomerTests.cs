@@ -28,9 +28,9 @@ namespace MvcJqGridTest.Tests
             public string[] cell { get; set; }
         }
 
-        private ListResult List(string query)
+        private ListResult List(string query, int rows = 20, int page = 1)
         {
-            return new JavaScriptSerializer().Deserialize<ListResult>(program.Get("/Customer/List?nd=1&rows=20&page=1&" + query));
+            return new JavaScriptSerializer().Deserialize<ListResult>(program.Get("/Customer/List?nd=1&rows=" + rows + "&page=" + page + "&" + query));
         }
 
         private static string Filters(params string[] fieldsAndData)
@@ -52,6 +52,10 @@ namespace MvcJqGridTest.Tests
 
             var unsearched = List("_search=false&sidx=Name&sord=desc&filters=" + Filters("Name", "dal"));
             Assert.Equal(13, unsearched.records);
+
+            var secondPage = List("_search=false&sidx=CustomerId&sord=asc", 10, 2);
+            Assert.Equal(13, secondPage.records);
+            Assert.Equal(new[] { 11, 12, 13 }, secondPage.rows.Select(r => r.id));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Specialized;
+using System.Net;
 using MvcJqGridTest.Models;
 using Xunit;
 
@@ -23,6 +24,14 @@ namespace MvcJqGridTest.Tests
             Assert.Contains("name=\"FirstName\" type=\"text\" value=\"Emil\"", form);
             Assert.Contains("name=\"LastName\" type=\"text\" value=\"Fischer\"", form);
             Assert.Contains("name=\"FirstName\" type=\"text\" value=\"\"", program.Get("/"));
+        }
+
+        [Fact]
+        public void UrlOfNoControllerAnswersNotFound()
+        {
+            var error = Assert.Throws<WebException>(() => program.Get("/NoSuch"));
+
+            Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)error.Response).StatusCode);
         }
 
         [Theory]

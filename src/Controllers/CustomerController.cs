@@ -40,14 +40,14 @@ namespace MvcJqGridTest.Controllers
             var gridData = customers.List(name, company, gridSettings.SortColumn, gridSettings.SortOrder);
             int totalRecords = gridData.Count;
             // total is a page count from integer division. For example, 13 records with PageSize
-            // 10 give 13/10 + 1 = 2.
+            // 10 give (13-1)/10 + 1 = 2, and 10 records give 1.
             var jsonData = new
                                {
-                                   total = totalRecords/gridSettings.PageSize + 1,
+                                   total = (totalRecords - 1)/gridSettings.PageSize + 1,
                                    page = gridSettings.PageIndex,
                                    records = totalRecords,
                                    rows =
-                               (from c in gridData
+                               (from c in gridData.Skip((gridSettings.PageIndex - 1)*gridSettings.PageSize).Take(gridSettings.PageSize)
                                 select new
                                            {
                                                // The cell values are matched to grid columns by
