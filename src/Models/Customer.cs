@@ -12,7 +12,7 @@ namespace MvcJqGridTest.Models
         private string _firstName;
         private string _lastName;
         private string _companyName;
-        private string _emaillAddress;
+        private string _emailAddress;
         private DateTime _modifiedDate;
         private string _phone;
 
@@ -41,8 +41,8 @@ namespace MvcJqGridTest.Models
         }
         public string EmailAddress
         {
-            get { return _emaillAddress; }
-            set { _emaillAddress = value; }
+            get { return _emailAddress; }
+            set { _emailAddress = value; }
         }
         /// <summary>
         /// A value type, so it is never null. An unset value is DateTime.MinValue.
