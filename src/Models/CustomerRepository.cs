@@ -168,7 +168,7 @@ namespace MvcJqGridTest.Models
             if (!string.IsNullOrEmpty(company))
             {
                 // CompanyName must be non-null here, or ToLower throws.
-                list = list.Where(c => c.CompanyName.ToLower().Contains(company.ToLower()) || c.CompanyName.ToLower().Contains(company.ToLower()));
+                list = list.Where(c => c.CompanyName.ToLower().Contains(company.ToLower()));
             }
 
             // sortColumn must match a case label exactly, including spaces and letter case. Any
